@@ -1,0 +1,39 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+
+namespace Sistema_Asistencia
+{
+    public partial class DocenteM : System.Web.UI.Page
+    {
+        DocentesModel Docente;
+        protected void Page_Load(object sender, EventArgs e)
+        { Docente = new DocentesModel(new Datos.ControlAsistenciaEntities());
+            if (!Page.IsPostBack)
+            {
+                if (Session["Login"] == null)
+                {
+                    ClientScript.RegisterStartupScript(this.GetType(), "redirect",
+                        "alert('Acceso denegado'); window.location='Inicio.aspx';", true);
+                }
+                Cargar();
+            }
+        }
+        public void Cargar()
+        {
+            var docentes = Docente.ObtenerPorId(int.Parse(Session["id_docente"].ToString()));
+            TextBox1.Text = docentes.nombre;
+            TextBox2.Text = docentes.apellido;
+            TextBox3.Text = docentes.ci;
+
+        }
+
+        protected void Button1_Click(object sender, EventArgs e)
+        {
+            Docente.ModificarDocente(int.Parse(Session["id_docente"].ToString()), TextBox1.Text, TextBox2.Text,
+                                        TextBox3.Text);
+            Response.Redirect("DocenteV.aspx");
+        }
+    }
+}

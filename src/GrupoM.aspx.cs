@@ -1,0 +1,69 @@
+using Sistema_Asistencia.Datos;
+using System;
+using System.Linq;
+
+namespace Sistema_Asistencia
+{
+    public partial class GrupoM : System.Web.UI.Page
+    {
+        private DocentesModel Docente = new DocentesModel(new ControlAsistenciaEntities());
+        private GruposModel Grupo = new GruposModel(new ControlAsistenciaEntities());
+
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            //Capturar usuario desde la sesión
+            if (Session["Login"] == null)
+            {
+                // Redirigir al login si no hay usuario
+                DenegarAcceso();
+            }
+            else
+            {
+               
+
+                if (Session["Login"].ToString() != "R" && Session["Login"].ToString() != "A")
+                {
+                    DenegarAcceso();
+                }
+            }
+
+            if (!Page.IsPostBack)
+            {
+                Cargarlistbox();
+                CargarDatos();
+            }
+        }
+        private void DenegarAcceso()
+        {
+            Response.Write("<script type=\"text/javascript\">alert('Acceso denegado'); window.location='Inicio.aspx';</script>");
+            Response.End();
+        }
+        private void Cargarlistbox()
+        {
+            var docentes = Docente.ListarDocentesConNombreCompleto();
+
+            ListBox2.DataSource = docentes.ToList();
+            ListBox2.DataTextField = "NombreCompleto"; // Lo que se muestra
+            ListBox2.DataValueField = "id_docente";    // Lo que se obtiene al seleccionar
+            ListBox2.DataBind();
+        }
+
+        private void CargarDatos()
+        {
+            var dataDocente = Grupo.ObtenerPorId(int.Parse(Session["id_grupo"].ToString()));
+            TextBox1.Text = dataDocente.nombre;
+            TextBox2.Text = dataDocente.estudiantes_matriculados.ToString();
+            ListBox1.SelectedValue = dataDocente.turno;
+            ListBox2.SelectedValue = dataDocente.id_docente.ToString();
+            TextBox3.Text = dataDocente.gestion.ToString();
+            TextBox4.Text = dataDocente.mes.ToString();
+
+        }
+
+        protected void Button1_Click(object sender, EventArgs e)
+        {
+            Grupo.ModificarGrupo(int.Parse(Session["id_grupo"].ToString()), TextBox1.Text, int.Parse(TextBox2.Text), ListBox1.SelectedValue, int.Parse(ListBox2.SelectedValue), int.Parse(TextBox3.Text), int.Parse(TextBox4.Text));
+            Response.Redirect("GrupoV.aspx");
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Sistema_Asistencia
+{
+    public partial class GrupoV
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+        protected global::System.Web.UI.WebControls.TextBox TextBox1;
+        protected global::System.Web.UI.WebControls.Button Button1;
+        protected global::System.Web.UI.WebControls.GridView GridView1;
+    }
+}
