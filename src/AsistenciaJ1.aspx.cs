@@ -36,7 +36,7 @@ namespace Sistema_Asistencia
                 return;
             }
             Registro.EditarAsistencia(int.Parse(Session["id_asistencia"].ToString()), TextBox1.Text);
-            Response.Redirect("AsistenciaV.aspx");
+            Response.Redirect("AsistenciaJ.aspx");
         }
     }
 }

@@ -19,7 +19,7 @@ namespace Sistema_Asistencia
         protected void btnLogout_Click(object sender, EventArgs e)
         {
             // Cerrar sesión
-            Session["Usuario"] = null;
+            Session.Clear();
             Response.Redirect("Login.aspx");
         }
 
@@ -32,7 +32,7 @@ namespace Sistema_Asistencia
 
         protected void Button1_Click(object sender, EventArgs e)
         {
-            Response.Redirect("AsistenciaC.aspx");
+            Response.Redirect("Asistencia.aspx");
         }
     }
 }

@@ -1,0 +1,10 @@
+namespace Sistema_Asistencia
+{
+    public partial class Asistencia
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+        protected global::System.Web.UI.WebControls.TextBox TextBox1;
+        protected global::System.Web.UI.WebControls.TextBox TextBox2;
+        protected global::System.Web.UI.WebControls.Label Label1;
+    }
+}

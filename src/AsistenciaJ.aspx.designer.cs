@@ -1,0 +1,9 @@
+namespace Sistema_Asistencia
+{
+    public partial class AsistenciaJ
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+        protected global::System.Web.UI.WebControls.TextBox TextBox1;
+        protected global::System.Web.UI.WebControls.GridView GridView1;
+    }
+}
