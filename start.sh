@@ -36,8 +36,11 @@ pkill -f "smtp-sink .*127.0.0.1:2525" || true
 
 # Sitio
 pkill -f fastcgi-mono-server4 || true
-[ -f /tmp/asistencia-nginx.pid ] && nginx -p "$raiz" -c nginx.conf -s stop 2>/dev/null || true
 nohup fastcgi-mono-server4 --applications=/:"$raiz/src" --socket=tcp:127.0.0.1:9000 >/tmp/asistencia-fastcgi.log 2>&1 &
-nginx -p "$raiz" -c nginx.conf
+if [ -s /tmp/asistencia-nginx.pid ] && kill -0 "$(cat /tmp/asistencia-nginx.pid)" 2>/dev/null; then
+    nginx -p "$raiz" -c nginx.conf -s reload
+else
+    nginx -p "$raiz" -c nginx.conf
+fi
 for i in $(seq 120); do curl -sf -o /dev/null http://127.0.0.1:8080/Banner.aspx && break; sleep 1; done
 echo "Sitio en http://127.0.0.1:8080/"

@@ -14,14 +14,13 @@ namespace Sistema_Asistencia
         private DocentesModel Docente = new DocentesModel(new ControlAsistenciaEntities());
         private AsistenciaModel Registro = new AsistenciaModel(new ControlAsistenciaEntities());
         private static System.Timers.Timer tokenTimer; // Timer para el token
-        private static bool tokenCambiado = false; // Bandera para saber si el token ya se cambió
         protected void Page_Load(object sender, EventArgs e)
         {
             if (!Page.IsPostBack)
             {
 
                 string ip = ObtenerIPPublica();
-                if (ip != "203.0.113.226" && ip != "203.0.113.225")
+                if (Array.IndexOf(System.Configuration.ConfigurationManager.AppSettings["IPsUniversidad"].Split(','), ip) < 0)
                 {
                     ClientScript.RegisterStartupScript(this.GetType(), "redirect",
                       "alert('No se encuentra en la Universidad'); window.location='Inicio.aspx';", true);
@@ -55,13 +54,8 @@ namespace Sistema_Asistencia
 
         private void OnTokenTimerElapsed(object sender, ElapsedEventArgs e)
         {
-            if (!tokenCambiado)
-            {
-                ActualizarTokenEnBaseDeDatos();
-                tokenCambiado = true; // Marcar que el token ya fue cambiado
-                tokenTimer.Stop();    // Detener el temporizador
-                tokenTimer.Dispose(); // Liberar recursos
-            }
+            ActualizarTokenEnBaseDeDatos();
+            ((System.Timers.Timer)sender).Dispose(); // Detener este temporizador y liberar recursos
         }
 
         private void GenerarYEnviarPrimerToken()
@@ -95,7 +89,7 @@ namespace Sistema_Asistencia
                 try
                 {
                     // Consultar el servicio para obtener la IP pública
-                    string ip = client.DownloadString("https://api.ipify.org");
+                    string ip = client.DownloadString(System.Configuration.ConfigurationManager.AppSettings["ServicioIP"]);
                     return ip;
                 }
                 catch (Exception ex)

@@ -47,19 +47,10 @@ namespace Sistema_Asistencia
         mail.Body = $"Su token de Sesión es: {token}";
         mail.IsBodyHtml = false;
 
-        // Configurar detalles de SMTP (ajustar según el proveedor del correo)
+        // Detalles de SMTP (servidor, puerto, SSL y credenciales): system.net/mailSettings de Web.config
         mail.From = new MailAddress("alertas@correo.example", "ALERTA");
         using (SmtpClient smtp = new SmtpClient())
         {
-            smtp.UseDefaultCredentials = false;
-            smtp.Credentials = new System.Net.NetworkCredential(
-                "alertas@correo.example", // Email de origen
-                "<SMTP_PASSWORD>"     // Contraseña del email (no es la contraseña del sistema)
-            ); // App password si usas Gmail
-
-            smtp.Port = 587; // Ajustar según el proveedor
-            smtp.EnableSsl = true;
-            smtp.Host = "smtp.gmail.com"; // Reemplaza con el host SMTP de tu proveedor
             smtp.Send(mail);
         }
     }

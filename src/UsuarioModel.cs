@@ -46,14 +46,7 @@ namespace Sistema_Asistencia
                 mail.IsBodyHtml = false;
                 mail.From = new MailAddress("notificaciones@correo.example", "ALERTA");
 
-                using (SmtpClient smtp = new SmtpClient
-                {
-                    UseDefaultCredentials = false,
-                    Credentials = new NetworkCredential("notificaciones@correo.example", "<SMTP_PASSWORD>"),
-                    Port = 587,
-                    EnableSsl = true,
-                    Host = "smtp.gmail.com"
-                })
+                using (SmtpClient smtp = new SmtpClient()) // Servidor, puerto, SSL y credenciales: system.net/mailSettings de Web.config
                 {
                     smtp.Send(mail);
                 }
