@@ -48,7 +48,7 @@ namespace Sistema_Asistencia.Stubs
     {
         internal static readonly Dictionary<PrimitiveTypeKind, string> TiposStore = new Dictionary<PrimitiveTypeKind, string>
         {
-            { PrimitiveTypeKind.Int32, "integer" }, { PrimitiveTypeKind.Int64, "bigint" }, { PrimitiveTypeKind.Decimal, "numeric" },
+            { PrimitiveTypeKind.Int32, "integer" }, { PrimitiveTypeKind.Decimal, "numeric" },
             { PrimitiveTypeKind.String, "text" }, { PrimitiveTypeKind.Boolean, "boolean" }, { PrimitiveTypeKind.DateTime, "timestamp" },
             { PrimitiveTypeKind.Time, "time" }
         };
@@ -115,7 +115,6 @@ namespace Sistema_Asistencia.Stubs
                 : kind == PrimitiveTypeKind.DateTime ? DbType.DateTime
                 : kind == PrimitiveTypeKind.Decimal ? DbType.Decimal
                 : kind == PrimitiveTypeKind.Boolean ? DbType.Boolean
-                : kind == PrimitiveTypeKind.Int64 ? DbType.Int64
                 : kind == PrimitiveTypeKind.Int32 ? DbType.Int32
                 : DbType.String;
             return parametro;
@@ -234,8 +233,7 @@ namespace Sistema_Asistencia.Stubs
                     {
                         var izquierda = Enlazar(join.Left.Expression, join.Left.VariableName);
                         var derecha = Enlazar(join.Right.Expression, join.Right.VariableName);
-                        var tipo = join.ExpressionKind == DbExpressionKind.InnerJoin ? " INNER JOIN "
-                            : join.ExpressionKind == DbExpressionKind.LeftOuterJoin ? " LEFT OUTER JOIN " : " FULL OUTER JOIN ";
+                        var tipo = join.ExpressionKind == DbExpressionKind.InnerJoin ? " INNER JOIN " : " LEFT OUTER JOIN ";
                         var registro = new Dictionary<string, object>
                         {
                             { join.Left.VariableName, variables[join.Left.VariableName] },
@@ -243,18 +241,13 @@ namespace Sistema_Asistencia.Stubs
                         };
                         return Proyectar(registro, izquierda + tipo + derecha + " ON " + Sql(join.JoinCondition));
                     }
-                case DbCrossJoinExpression cross:
-                    {
-                        var from = string.Join(" CROSS JOIN ", cross.Inputs.Select(i => Enlazar(i.Expression, i.VariableName)));
-                        return Proyectar(cross.Inputs.ToDictionary(i => i.VariableName, i => variables[i.VariableName]), from);
-                    }
                 case DbGroupByExpression group:
                     {
                         var from = Enlazar(group.Input.Expression, group.Input.VariableName);
                         variables[group.Input.GroupVariableName] = variables[group.Input.VariableName];
                         var claves = group.Keys.Select(Sql).ToList();
                         var valores = claves.Concat(group.Aggregates.Cast<DbFunctionAggregate>().Select(a =>
-                            "CAST(" + a.Function.Name.ToUpperInvariant() + "(" + (a.Distinct ? "DISTINCT " : "") + string.Join(", ", a.Arguments.Select(Sql)) +
+                            "CAST(" + a.Function.Name.ToUpperInvariant() + "(" + string.Join(", ", a.Arguments.Select(Sql)) +
                             ") AS " + TipoStore(a.ResultType) + ")")).ToList();
                         var propiedades = ((RowType)((CollectionType)group.ResultType.EdmType).TypeUsage.EdmType).Properties;
                         var registro = new Dictionary<string, object>();
@@ -263,15 +256,6 @@ namespace Sistema_Asistencia.Stubs
                             registro[propiedades[i].Name] = valores[i];
                         }
                         return Proyectar(registro, from + (claves.Count > 0 ? " GROUP BY " + string.Join(", ", claves) : ""));
-                    }
-                case DbSortExpression sort:
-                    {
-                        var from = Enlazar(sort.Input.Expression, sort.Input.VariableName, out var forma);
-                        return new Nodo
-                        {
-                            Sql = "SELECT * FROM " + from + " ORDER BY " + string.Join(", ", sort.SortOrder.Select(s => Sql(s.Expression) + (s.Ascending ? " ASC" : " DESC"))),
-                            Forma = forma
-                        };
                     }
                 case DbLimitExpression limit:
                     return Envolver(Relacion(limit.Argument), " LIMIT " + Sql(limit.Limit));
@@ -305,8 +289,7 @@ namespace Sistema_Asistencia.Stubs
         {
             { DbExpressionKind.Equals, " = " }, { DbExpressionKind.NotEquals, " <> " }, { DbExpressionKind.LessThan, " < " },
             { DbExpressionKind.LessThanOrEquals, " <= " }, { DbExpressionKind.GreaterThan, " > " }, { DbExpressionKind.GreaterThanOrEquals, " >= " },
-            { DbExpressionKind.And, " AND " }, { DbExpressionKind.Or, " OR " }, { DbExpressionKind.Plus, " + " }, { DbExpressionKind.Minus, " - " },
-            { DbExpressionKind.Multiply, " * " }, { DbExpressionKind.Divide, " / " }, { DbExpressionKind.Modulo, " % " }
+            { DbExpressionKind.And, " AND " }, { DbExpressionKind.Or, " OR " }
         };
 
         private object Valor(DbExpression e)
@@ -327,17 +310,12 @@ namespace Sistema_Asistencia.Stubs
                     return "CAST(NULL AS " + TipoStore(e.ResultType) + ")";
                 case DbBinaryExpression binaria:
                     return "(" + Sql(binaria.Left) + Operadores[e.ExpressionKind] + Sql(binaria.Right) + ")";
-                case DbArithmeticExpression aritmetica:
-                    return aritmetica.Arguments.Count == 1 ? "(-" + Sql(aritmetica.Arguments[0]) + ")"
-                        : "(" + Sql(aritmetica.Arguments[0]) + Operadores[e.ExpressionKind] + Sql(aritmetica.Arguments[1]) + ")";
                 case DbNotExpression not:
                     return "(NOT " + Sql(not.Argument) + ")";
                 case DbIsNullExpression isNull:
                     return "(" + Sql(isNull.Argument) + " IS NULL)";
                 case DbIsEmptyExpression isEmpty:
                     return "(NOT EXISTS (" + Relacion(isEmpty.Argument).Sql + "))";
-                case DbLikeExpression like:
-                    return "(" + Sql(like.Argument) + " LIKE " + Sql(like.Pattern) + (like.Escape is DbNullExpression ? "" : " ESCAPE " + Sql(like.Escape)) + ")";
                 case DbCastExpression cast:
                     return "CAST(" + Sql(cast.Argument) + " AS " + TipoStore(cast.ResultType) + ")";
                 case DbCaseExpression caso:
@@ -365,11 +343,8 @@ namespace Sistema_Asistencia.Stubs
                     return "(CAST(" + args[0] + " AS text) || CAST(" + args[1] + " AS text))";
                 case "IndexOf":
                     return "STRPOS(" + args[1] + ", " + args[0] + ")";
-                case "Contains":
-                    return "(STRPOS(" + args[0] + ", " + args[1] + ") > 0)";
                 case "Year":
                 case "Month":
-                case "Day":
                     return "CAST(EXTRACT(" + nombre.ToUpperInvariant() + " FROM " + args[0] + ") AS integer)";
                 default:
                     throw new NotSupportedException("Función no soportada: " + nombre);
