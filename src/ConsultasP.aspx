@@ -6,12 +6,16 @@
     <script type="text/javascript">
         // Dibuja los minutos de retraso por docente de GridView2 como barras
         function populateChart() {
-            var tabla = document.getElementById('GridView2'), grafico = document.getElementById('grafico').getContext('2d');
-            for (var i = 1; tabla && i < tabla.rows.length; i++) {
-                var minutos = parseInt(tabla.rows[i].cells[2].innerText, 10);
-                grafico.fillText(tabla.rows[i].cells[1].innerText + ' (' + minutos + ')', 5, i * 25 - 8);
-                grafico.fillRect(160, i * 25 - 20, minutos * 2, 16);
-            }
+            var tabla = document.getElementById('GridView2'), lienzo = document.getElementById('grafico');
+            var filas = tabla ? [].slice.call(tabla.rows, 1) : [];
+            var minutos = filas.map(function (f) { return parseInt(f.cells[2].innerText, 10); });
+            var maximo = Math.max.apply(null, minutos.concat(1)), grafico;
+            lienzo.height = filas.length * 25 + 10;
+            grafico = lienzo.getContext('2d');
+            filas.forEach(function (f, i) {
+                grafico.fillText(f.cells[1].innerText + ' (' + minutos[i] + ')', 5, i * 25 + 17);
+                grafico.fillRect(160, i * 25 + 5, minutos[i] / maximo * 520, 16);
+            });
         }
     </script>
 </head>
@@ -29,7 +33,7 @@
         Hasta: <asp:TextBox ID="TextBox4" runat="server" TextMode="Date" />
         <asp:Button ID="Button2" runat="server" Text="Consultar" OnClick="Button2_Click" /><br />
         <asp:GridView ID="GridView2" runat="server" />
-        <canvas id="grafico" width="700" height="300"></canvas>
+        <canvas id="grafico" width="700" height="0"></canvas>
     </form>
 </body>
 </html>

@@ -18,7 +18,7 @@
         <a href="ConsultasP.aspx" target="contenido">Consultas</a><br />
         <a href="CambiarPwd.aspx" target="contenido">Cambiar contraseña</a><br />
         <a href="Recuperar.aspx" target="contenido">Recuperar contraseña</a><br />
-        <a href="Index.aspx" target="contenido">Página principal</a><br />
+        <a href="Index.aspx" target="_top">Página principal</a><br />
         <a href="Banner.aspx" target="contenido">Banner</a><br />
     </form>
 </body>
