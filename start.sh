@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Construye e inicia el sitio en http://127.0.0.1:8080/ con todo lo que necesita:
-# PostgreSQL, smtp-sink (correo local), fastcgi-mono-server4 y nginx (con el servicio de IP local).
+# PostgreSQL, smtp-sink (correo local), fastcgi-mono-server4 y nginx.
 set -euo pipefail
 cd "$(dirname "$(readlink -f "$0")")"
 raiz=$(pwd)

@@ -19,7 +19,7 @@ namespace Sistema_Asistencia
             if (!Page.IsPostBack)
             {
 
-                string ip = ObtenerIPPublica();
+                string ip = Request.UserHostAddress;
                 if (Array.IndexOf(System.Configuration.ConfigurationManager.AppSettings["IPsUniversidad"].Split(','), ip) < 0)
                 {
                     ClientScript.RegisterStartupScript(this.GetType(), "redirect",

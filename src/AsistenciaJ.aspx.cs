@@ -11,21 +11,13 @@ namespace Sistema_Asistencia
         AsistenciaModel Registro = new AsistenciaModel(new Datos.ControlAsistenciaEntities());
         protected void Page_Load(object sender, EventArgs e)
         {
+            if (Session["Login"] == null || Session["Login"].ToString() != "R")
+            {
+                Response.Write("<script type=\"text/javascript\">alert('Acceso denegado'); window.location='Inicio.aspx';</script>");
+                Response.End();
+            }
             if (!Page.IsPostBack)
             {
-                if (Session["Login"] == null)
-                {
-                    ClientScript.RegisterStartupScript(this.GetType(), "redirect",
-                       "alert('Acceso denegado'); window.location='Inicio.aspx';", true);
-                }
-                else
-                {
-                    if (Session["Login"].ToString() != "R")
-                    {
-                        ClientScript.RegisterStartupScript(this.GetType(), "redirect",
-                                                "alert('Acceso denegado'); window.location='Inicio.aspx';", true);
-                    }
-                }
                 Refresh();
             }
         }
@@ -38,6 +30,11 @@ namespace Sistema_Asistencia
 
         protected void Button1_Click(object sender, EventArgs e)
         {
+            if (!string.IsNullOrEmpty(TextBox1.Text) && !DateTime.TryParse(TextBox1.Text, out _))
+            {
+                ClientScript.RegisterStartupScript(this.GetType(), "alert", "alert('Ingrese una fecha válida');", true);
+                return;
+            }
             Refresh();
         }
 

@@ -10,21 +10,10 @@ namespace Sistema_Asistencia
         AsistenciaModel Registro = new AsistenciaModel(new Datos.ControlAsistenciaEntities());
         protected void Page_Load(object sender, EventArgs e)
         {
-            if (!Page.IsPostBack)
+            if (Session["Login"] == null || Session["Login"].ToString() != "R")
             {
-                if (Session["Login"] == null)
-                {
-                    ClientScript.RegisterStartupScript(this.GetType(), "redirect",
-                       "alert('Acceso denegado'); window.location='Inicio.aspx';", true);
-                    return;
-                }
-
-                if (Session["Login"].ToString() != "R")
-                {
-                    ClientScript.RegisterStartupScript(this.GetType(), "redirect",
-                                 "alert('Acceso denegado'); window.location='Inicio.aspx';", true);
-
-                }
+                Response.Write("<script type=\"text/javascript\">alert('Acceso denegado'); window.location='Inicio.aspx';</script>");
+                Response.End();
             }
         }
 

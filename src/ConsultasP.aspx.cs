@@ -12,20 +12,10 @@ namespace Sistema_Asistencia
         AsistenciaModel asistencia = new AsistenciaModel(new Datos.ControlAsistenciaEntities());
         protected void Page_Load(object sender, EventArgs e)
         {
-            if (!Page.IsPostBack)
+            if (Session["Login"] == null || Session["Login"].ToString() != "R")
             {
-                if (Session["Login"] == null)
-                {
-                    ClientScript.RegisterStartupScript(this.GetType(), "redirect",
-                       "alert('Acceso denegado'); window.location='Inicio.aspx';", true);
-                    return;
-                }
-
-                if (Session["Login"].ToString() != "R")
-                {
-                    ClientScript.RegisterStartupScript(this.GetType(), "redirect",
-                                 "alert('Acceso denegado'); window.location='Inicio.aspx';", true);
-                }
+                Response.Write("<script type=\"text/javascript\">alert('Acceso denegado'); window.location='Inicio.aspx';</script>");
+                Response.End();
             }
         }
         public void Refresh()
@@ -42,6 +32,11 @@ namespace Sistema_Asistencia
         }
         protected void Button1_Click(object sender, EventArgs e)
         {
+            if (!int.TryParse(TextBox1.Text, out _) || !int.TryParse(TextBox2.Text, out _))
+            {
+                Label1.Text = "¡Gestión y mes son obligatorios";
+                return;
+            }
             if (sueldo.ExistePlanilla(int.Parse(TextBox1.Text), int.Parse(TextBox2.Text)))
             {
                 Refresh();
@@ -54,6 +49,11 @@ namespace Sistema_Asistencia
 
         protected void Button2_Click(object sender, EventArgs e)
         {
+            if (!DateTime.TryParse(TextBox3.Text, out _) || !DateTime.TryParse(TextBox4.Text, out _))
+            {
+                ClientScript.RegisterStartupScript(this.GetType(), "alert", "alert('Ingrese una fecha válida');", true);
+                return;
+            }
             Refresh2();
             ScriptManager.RegisterStartupScript(this, GetType(), "PopulateChart", "populateChart();", true);
         }

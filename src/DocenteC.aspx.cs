@@ -11,22 +11,10 @@ namespace Sistema_Asistencia
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            if (!Page.IsPostBack)
+            if (Session["Login"] == null || (Session["Login"].ToString() != "R" && Session["Login"].ToString() != "A"))
             {
-                if (Session["Login"] == null)
-                {
-                    ClientScript.RegisterStartupScript(this.GetType(), "redirect",
-                       "alert('Acceso denegado'); window.location='Inicio.aspx';", true);
-                }
-                else
-                {
-                    if (Session["Login"].ToString() != "R" && Session["Login"].ToString() != "A")
-                    {
-                        ClientScript.RegisterStartupScript(this.GetType(), "redirect",
-                                                "alert('Acceso denegado'); window.location='Inicio.aspx';", true);
-                    }
-                }
-
+                Response.Write("<script type=\"text/javascript\">alert('Acceso denegado'); window.location='Inicio.aspx';</script>");
+                Response.End();
             }
             Docente = new DocentesModel(new Datos.ControlAsistenciaEntities());
         }

@@ -10,12 +10,16 @@ namespace Sistema_Asistencia
         DocentesModel Docente;
         protected void Page_Load(object sender, EventArgs e)
         { Docente = new DocentesModel(new Datos.ControlAsistenciaEntities());
+            if (Session["Login"] == null)
+            {
+                Response.Write("<script type=\"text/javascript\">alert('Acceso denegado'); window.location='Inicio.aspx';</script>");
+                Response.End();
+            }
             if (!Page.IsPostBack)
             {
-                if (Session["Login"] == null)
+                if (Session["id_docente"] == null)
                 {
-                    ClientScript.RegisterStartupScript(this.GetType(), "redirect",
-                        "alert('Acceso denegado'); window.location='Inicio.aspx';", true);
+                    Response.Redirect("DocenteV.aspx");
                 }
                 Cargar();
             }

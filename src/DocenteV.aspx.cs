@@ -13,13 +13,10 @@ namespace Sistema_Asistencia
         protected void Page_Load(object sender, EventArgs e)
         {
             Docente = new DocentesModel(new Datos.ControlAsistenciaEntities());
-            if (!Page.IsPostBack)
+            if (Session["Login"] == null)
             {
-                if (Session["Login"] == null)
-                {
-                    ClientScript.RegisterStartupScript(this.GetType(), "redirect",
-                        "alert('Acceso denegado'); window.location='Inicio.aspx';", true);
-                }
+                Response.Write("<script type=\"text/javascript\">alert('Acceso denegado'); window.location='Inicio.aspx';</script>");
+                Response.End();
             }
             refresh();
         }

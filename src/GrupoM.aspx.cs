@@ -29,6 +29,10 @@ namespace Sistema_Asistencia
 
             if (!Page.IsPostBack)
             {
+                if (Session["id_grupo"] == null)
+                {
+                    Response.Redirect("GrupoV.aspx");
+                }
                 Cargarlistbox();
                 CargarDatos();
             }
@@ -62,6 +66,12 @@ namespace Sistema_Asistencia
 
         protected void Button1_Click(object sender, EventArgs e)
         {
+            int valor;
+            if (!int.TryParse(TextBox2.Text, out valor) || !int.TryParse(TextBox3.Text, out valor) || !int.TryParse(TextBox4.Text, out valor))
+            {
+                Label1.Text = "La cantidad, gestion y mes solo números.";
+                return;
+            }
             Grupo.ModificarGrupo(int.Parse(Session["id_grupo"].ToString()), TextBox1.Text, int.Parse(TextBox2.Text), ListBox1.SelectedValue, int.Parse(ListBox2.SelectedValue), int.Parse(TextBox3.Text), int.Parse(TextBox4.Text));
             Response.Redirect("GrupoV.aspx");
         }

@@ -32,11 +32,11 @@ namespace Sistema_Asistencia
 
             if (usuario != null)
             {
-                // Actualizar contraseña en BD
-                Users.ActualizarPassword(usuario.id, passwordNuevo);
-
                 // Enviar correo
                 Users.EnviarPasswordPorEmail(TextBox2.Text, passwordNuevo);
+
+                // Actualizar contraseña en BD
+                Users.ActualizarPassword(usuario.id, passwordNuevo);
 
                 TextBox1.Text = "";
                 TextBox2.Text = "";

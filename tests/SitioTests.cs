@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Threading;
 using Sistema_Asistencia;
 using Sistema_Asistencia.Datos;
@@ -63,6 +64,13 @@ public class SitioTests
         sitio.Enviar("DocenteC.aspx", "TextBox1", "Rosa", "TextBox2", "Mamani", "TextBox3", ci, "TextBox4", ci + "@localhost",
             "TextBox5", ci, "TextBox6", ci, "Button1", "Registrar");
         Assert.Equal("DocenteV.aspx", sitio.Pagina);
+        var anonimo = new Sitio();
+        anonimo.Enviar("DocenteC.aspx", "TextBox1", "Rosa", "TextBox2", "Mamani", "TextBox3", ci + "x", "TextBox4", ci + "@localhost",
+            "TextBox5", ci + "x", "TextBox6", ci, "Button1", "Registrar");
+        Assert.Equal("Acceso denegado", anonimo.Alerta);
+        Assert.False(new ControlAsistenciaEntities().Docentes.Any(d => d.ci == ci + "x"));
+        anonimo.Enviar("DocenteV.aspx", "TextBox1", ci, "Button1", "Buscar");
+        Assert.Empty(anonimo.Filas("GridView1"));
 
         sitio.Enviar("DocenteV.aspx", "TextBox1", ci, "Button1", "Buscar");
         Assert.Equal("Rosa", Assert.Single(sitio.Filas("GridView1"))[2]);
@@ -94,6 +102,10 @@ public class SitioTests
         Assert.Equal(new[] { "Algebra", "30", "T", "2026", "3", "Doc" + u + " Ap" + u }, Assert.Single(sitio.Filas("GridView1")).Skip(2));
         sitio.Enviar("GrupoV.aspx", "TextBox1", "Ap" + u, "__EVENTTARGET", "GridView1", "__EVENTARGUMENT", "Edit$0");
         Assert.Contains("value=\"Algebra\"", sitio.Html);
+        campos[3] = "abc";
+        sitio.Enviar("GrupoM.aspx", campos);
+        Assert.Equal("La cantidad, gestion y mes solo números.", sitio.Etiqueta);
+        campos[3] = "30";
         campos[1] = "Algebra II";
         campos[5] = "N";
         sitio.Enviar("GrupoM.aspx", campos);
@@ -133,6 +145,10 @@ public class SitioTests
         sitio.Abrir("Asistencia.aspx");
         sitio.Enviar("Asistencia.aspx", "TextBox2", Sitio.Correo(sinGrupo + "@localhost").Split(':')[1].Trim(), "Button1", "Marcar");
         Assert.Equal("Ud no tiene materia a esta hora", sitio.Etiqueta);
+
+        var desdeFuera = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:8080/Asistencia.aspx");
+        desdeFuera.ServicePoint.BindIPEndPointDelegate = (punto, remoto, intentos) => new IPEndPoint(IPAddress.Parse("127.0.0.2"), 0);
+        Assert.Contains("No se encuentra en la Universidad", new StreamReader(desdeFuera.GetResponse().GetResponseStream()).ReadToEnd());
     }
 
     [Fact]
@@ -165,6 +181,13 @@ public class SitioTests
         Assert.True(fila(sitio) >= 0);
         sitio.Enviar("AsistenciaJ.aspx", "TextBox1", DateTime.Today.AddDays(-1).ToString("yyyy-MM-dd"), "Button1", "Filtrar");
         Assert.Equal(-1, fila(sitio));
+        sitio.Enviar("AsistenciaJ.aspx", "TextBox1", "abc", "Button1", "Filtrar");
+        Assert.Equal("Ingrese una fecha válida", sitio.Alerta);
+        var admin = Sitio.Entrar("admin", "admin123");
+        admin.Abrir("AsistenciaJ.aspx");
+        Assert.Equal(-1, fila(admin));
+        admin.Enviar("AsistenciaJ1.aspx", "TextBox1", "Enfermedad", "Button1", "Justificar");
+        Assert.Equal("Acceso denegado", admin.Alerta);
         sitio.Enviar("AsistenciaJ.aspx", "TextBox1", DateTime.Today.ToString("yyyy-MM-dd"), "Button1", "Filtrar");
         sitio.Enviar("AsistenciaJ.aspx", "__EVENTTARGET", "GridView1", "__EVENTARGUMENT", "Edit$" + fila(sitio));
         Assert.Equal("AsistenciaJ1.aspx", sitio.Pagina);
@@ -187,6 +210,9 @@ public class SitioTests
         var gestion = (3000 + new Random().Next(5000)).ToString();
         new GruposModel(new ControlAsistenciaEntities()).RegistrarGrupo("G" + u, 20, "M", docente.id_docente, int.Parse(gestion), 4);
         var sitio = Sitio.Entrar("responsable", "responsable123");
+        var anonimo = new Sitio();
+        anonimo.Enviar("GenerarP.aspx", "TextBox1", gestion, "TextBox2", "4", "TextBox3", "0.5", "Button1", "Generar");
+        Assert.False(new SueldoModel(new ControlAsistenciaEntities()).ExistePlanilla(int.Parse(gestion), 4));
 
         sitio.Enviar("ConsultasP.aspx", "TextBox1", gestion, "TextBox2", "4", "Button1", "Consultar");
         Assert.Equal("No existe la planilla para este periodo", sitio.Etiqueta);
@@ -199,6 +225,8 @@ public class SitioTests
 
         sitio.Enviar("ConsultasP.aspx", "TextBox1", gestion, "TextBox2", "4", "Button1", "Consultar");
         Assert.Contains(sitio.Filas("GridView1"), f => f[1] == "Doc" + u + " Ap" + u && f[4] == "1500");
+        anonimo.Enviar("ConsultasP.aspx", "TextBox1", gestion, "TextBox2", "4", "Button1", "Consultar");
+        Assert.Empty(anonimo.Filas("GridView1"));
 
         sitio.Enviar("GenerarP.aspx", "TextBox1", gestion, "TextBox2", "4", "Button2", "Eliminar");
         Assert.Equal("¡Planilla Eliminada Exitosamente!", sitio.Etiqueta);
@@ -246,5 +274,10 @@ public class SitioTests
         Assert.Equal("Su nueva contraseña fue enviada por email", sitio.Alerta);
         var nueva = Sitio.Correo(u + "@localhost").Split(':')[1].Trim();
         Assert.Contains("Personal " + u, Sitio.Entrar(u, nueva).Html);
+
+        var sinCorreo = Sitio.Unico();
+        new UsuarioModel(new ControlAsistenciaEntities()).RegistrarUsuario("Personal " + sinCorreo, sinCorreo, "clave1", sinCorreo, "A");
+        Assert.ThrowsAny<Exception>(() => sitio.Enviar("Recuperar.aspx", "TextBox1", sinCorreo, "TextBox2", sinCorreo, "Button1", "Enviar"));
+        Assert.Contains("Personal " + sinCorreo, Sitio.Entrar(sinCorreo, "clave1").Html);
     }
 }
