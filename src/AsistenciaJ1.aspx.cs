@@ -15,6 +15,10 @@ namespace Sistema_Asistencia
                 Response.Write("<script type=\"text/javascript\">alert('Acceso denegado'); window.location='Inicio.aspx';</script>");
                 Response.End();
             }
+            if (!Page.IsPostBack && Session["id_asistencia"] == null)
+            {
+                Response.Redirect("AsistenciaJ.aspx");
+            }
         }
 
         protected void Button1_Click(object sender, EventArgs e)
