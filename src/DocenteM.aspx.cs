@@ -26,10 +26,10 @@ namespace Sistema_Asistencia
         }
         public void Cargar()
         {
-            var docentes = Docente.ObtenerPorId(int.Parse(Session["id_docente"].ToString()));
-            TextBox1.Text = docentes.nombre;
-            TextBox2.Text = docentes.apellido;
-            TextBox3.Text = docentes.ci;
+            var docente = Docente.ObtenerPorId(int.Parse(Session["id_docente"].ToString()));
+            TextBox1.Text = docente.nombre;
+            TextBox2.Text = docente.apellido;
+            TextBox3.Text = docente.ci;
 
         }
 

@@ -54,13 +54,13 @@ namespace Sistema_Asistencia
 
         private void CargarDatos()
         {
-            var dataDocente = Grupo.ObtenerPorId(int.Parse(Session["id_grupo"].ToString()));
-            TextBox1.Text = dataDocente.nombre;
-            TextBox2.Text = dataDocente.estudiantes_matriculados.ToString();
-            ListBox1.SelectedValue = dataDocente.turno;
-            ListBox2.SelectedValue = dataDocente.id_docente.ToString();
-            TextBox3.Text = dataDocente.gestion.ToString();
-            TextBox4.Text = dataDocente.mes.ToString();
+            var dataGrupo = Grupo.ObtenerPorId(int.Parse(Session["id_grupo"].ToString()));
+            TextBox1.Text = dataGrupo.nombre;
+            TextBox2.Text = dataGrupo.estudiantes_matriculados.ToString();
+            ListBox1.SelectedValue = dataGrupo.turno;
+            ListBox2.SelectedValue = dataGrupo.id_docente.ToString();
+            TextBox3.Text = dataGrupo.gestion.ToString();
+            TextBox4.Text = dataGrupo.mes.ToString();
 
         }
 
