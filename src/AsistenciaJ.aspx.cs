@@ -24,7 +24,7 @@ namespace Sistema_Asistencia
         private void Refresh()
         {
             var lista =Registro.ListarAsistencia(TextBox1.Text);
-            GridView1.DataSource = lista.ToList();
+            GridView1.DataSource = lista;
             GridView1.DataBind();
         }
 

@@ -150,11 +150,11 @@ namespace Sistema_Asistencia
                         join g in db.Grupos on a.id_grupo equals g.id_grupo
                         select new AsistenciaDTO
                         {
-                            IdAsistencia = (int)a.id_asistencia,
+                            IdAsistencia = a.id_asistencia,
                             Fecha = a.fecha ??  default(DateTime),
                             Hora = a.hora ?? default(TimeSpan),
                             MinutosRetraso = a.minutos_retraso ?? 0,
-                            Justificacion = (bool)a.justificacion,
+                            Justificacion = a.justificacion,
                             Observacion = a.observacion,
                             Docente = d.nombre + " " + d.apellido,
                             Grupo = g.nombre + " - " + g.gestion + " - Mes " + g.mes

@@ -21,23 +21,23 @@ namespace Sistema_Asistencia
         public void Refresh()
         {
             var lista = sueldo.ListarSueldos();
-            GridView1.DataSource = lista.ToList();
+            GridView1.DataSource = lista;
             GridView1.DataBind();
         }
         public void Refresh2()
         {
             var lista = asistencia.ObtenerAsistenciasPorDocente(DateTime.Parse(TextBox3.Text), DateTime.Parse(TextBox4.Text));
-            GridView2.DataSource = lista.ToList();
+            GridView2.DataSource = lista;
             GridView2.DataBind();
         }
         protected void Button1_Click(object sender, EventArgs e)
         {
-            if (!int.TryParse(TextBox1.Text, out _) || !int.TryParse(TextBox2.Text, out _))
+            if (!int.TryParse(TextBox1.Text, out int gestion) || !int.TryParse(TextBox2.Text, out int mes))
             {
                 Label1.Text = "¡Gestión y mes son obligatorios";
                 return;
             }
-            if (sueldo.ExistePlanilla(int.Parse(TextBox1.Text), int.Parse(TextBox2.Text)))
+            if (sueldo.ExistePlanilla(gestion, mes))
             {
                 Refresh();
             }

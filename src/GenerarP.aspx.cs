@@ -33,7 +33,7 @@ namespace Sistema_Asistencia
             }
 
             // Verificar si ya existe la planilla
-            if (salario.ExistePlanilla(int.Parse(TextBox1.Text), int.Parse(TextBox2.Text)))
+            if (salario.ExistePlanilla(gestion, mes))
             {
                 Label1.Text = "Ya se genero la planilla para este periodo";
                 return;
@@ -53,9 +53,9 @@ namespace Sistema_Asistencia
             }
 
             // Verificar si existe la planilla
-            if (salario.ExistePlanilla(int.Parse(TextBox1.Text), int.Parse(TextBox2.Text)))
+            if (salario.ExistePlanilla(gestion, mes))
             {
-                salario.EliminarPlanilla(int.Parse(TextBox1.Text), int.Parse(TextBox2.Text));
+                salario.EliminarPlanilla(gestion, mes);
                 Label1.Text = "¡Planilla Eliminada Exitosamente!";
             }
             else

@@ -46,7 +46,7 @@ namespace Sistema_Asistencia
         {
             var docentes = Docente.ListarDocentesConNombreCompleto();
 
-            ListBox2.DataSource = docentes.ToList();
+            ListBox2.DataSource = docentes;
             ListBox2.DataTextField = "NombreCompleto"; // Lo que se muestra
             ListBox2.DataValueField = "id_docente";    // Lo que se obtiene al seleccionar
             ListBox2.DataBind();
