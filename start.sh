@@ -36,7 +36,7 @@ pkill -f "smtp-sink .*127.0.0.1:2525" || true
 
 # Sitio
 pkill -f fastcgi-mono-server4 || true
-while pgrep -f fastcgi-mono-server4 >/dev/null; do sleep 1; done
+while pgrep -f fastcgi-mono-server4 >/dev/null || [ -n "$(ss -Htan "( sport = :9000 )")" ]; do sleep 1; done
 nohup fastcgi-mono-server4 --applications=/:"$raiz/src" --socket=tcp:127.0.0.1:9000 >/tmp/asistencia-fastcgi.log 2>&1 &
 if [ -s /tmp/asistencia-nginx.pid ] && kill -0 "$(cat /tmp/asistencia-nginx.pid)" 2>/dev/null; then
     nginx -p "$raiz" -c nginx.conf -s reload
